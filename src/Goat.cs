@@ -1,0 +1,114 @@
+using UnityEngine;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class Goat : MonoBehaviour
+{
+    private Animator anm;
+    public bool isDie;
+    public bool canBeEat;
+    private GameObject player;
+    private bool isplayatk;
+    public float fspeed = 0.6f;
+    public float Hp = 150;
+    private bool canplay = true;
+    public float distance = 5;
+    bool canhit;
+    float s;
+    float e = 1;
+    Items it;
+    int goatdieExp;
+    private Text expaddtext;//获得经验值的文本
+    private bool canAddPlayerExp = true;
+    // Use this for initialization
+    void Start()
+    {
+        goatdieExp = 15 + UnityEngine.Random.Range(0, 5);
+        anm = GetComponent<Animator>();
+        it = GameObject.Find("GameManager").GetComponent<Items>();
+        expaddtext = GameObject.Find("expaddtext").GetComponent<Text>();
+    }
+    void Update()
+    {
+        player = GameObject.FindGameObjectWithTag("Player");
+        float a = Vector3.Distance(player.transform.position, transform.position);
+        AnimatorStateInfo info = anm.GetCurrentAnimatorStateInfo(0);
+        isplayatk = info.IsName("attack");
+        if (a >= 5)
+        {
+            anm.SetBool("goatatk", false);
+        }
+
+        if (isDie == false && a >= 34)
+        {
+            transform.Translate(Vector3.forward * fspeed * Time.deltaTime);
+            transform.LookAt(player.transform);
+            anm.SetBool("walk", true);
+        }
+        else
+        {
+            anm.SetBool("walk", false);
+        }
+        if (transform.position.y < -30)
+        {
+            Destroy(gameObject, 1);
+        }
+        if (transform.position.y < -10)
+        {
+            Destroy(gameObject, 1);
+        }
+
+        if (Hp <= 0)
+        {
+            isDie = true;
+            canBeEat = true;
+            GetComponent<BoxCollider>().isTrigger = true;
+            GetComponent<Rigidbody>().useGravity = false;
+            if (canplay)
+            {
+                Task7[] obj = GameObject.FindObjectsOfType<Task7>();
+                foreach (Task7 n in obj)
+                {
+                    n.killgoatsAmount++;
+                }
+                anm.SetTrigger("die");
+                canplay = false;
+            }
+        }
+
+        if (player.GetComponent<Move>().isEat && canBeEat)
+        {
+            GameObject.FindGameObjectWithTag("hug").GetComponent<Image>().fillAmount++;
+            Destroy(gameObject, 0.8f);
+        }
+        s += Time.deltaTime;
+        if (s >= e)
+        {
+            canhit = true;
+            s = 0;
+            if (isplayatk && canhit)
+            {
+                GameObject.FindGameObjectWithTag("hp").GetComponent<Image>().fillAmount -= 0.04f;
+            }
+            if (Hp <= 0)
+            {
+                if (canAddPlayerExp)
+                {
+                    it.LevelUp(goatdieExp);
+                }
+                canAddPlayerExp = false;
+            }
+        }
+    }
+    public void Hurted(float hit)
+    {
+        if (isDie == false)
+        {
+            Hp -= hit;
+
+            transform.LookAt(player.transform);
+            anm.SetBool("goatatk", true);
+        }
+    }
+}
