@@ -10,7 +10,7 @@ public class GiftQuitGame : MonoBehaviour {
 
     public void CloseGift()
     {
-        GetComponent<Transform>().transform.localScale = Vector3.one;
+        GetComponent<Transform>().transform.localScale = Vector3.zero;
     }
 
     public void BuyGift()

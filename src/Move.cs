@@ -5,6 +5,7 @@ public class Move : MonoBehaviour
 {
     public GameObject[] StartPos;
     public float atkInterval=1;
+    public float atkAmount=50;
     private float atkS;
     bool canAtk = true;
 
@@ -258,6 +259,12 @@ public class Move : MonoBehaviour
     public void Atk()
     {
         anm.SetBool("atk", true);
+        foreach (Pig p in FindObjectsOfType<Pig>())
+            if (Vector3.Distance(transform.position, p.transform.position) <= p.distance) { p.Hurted(atkAmount); p.GetComponent<HitMove>().HitM(); }
+        foreach (Goat g in FindObjectsOfType<Goat>())
+            if (Vector3.Distance(transform.position, g.transform.position) <= g.distance) { g.Hurted(atkAmount); g.GetComponent<HitMove>().HitM(); }
+        foreach (AnimalHP a in FindObjectsOfType<AnimalHP>())
+            if (Vector3.Distance(transform.position, a.transform.position) <= a.distance) { a.Hurted(atkAmount); a.GetComponent<HitMove>().HitM(); }
     }
 
     public void Eat()

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Task1 : MonoBehaviour
+{
+    public int killPigsAmount;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Task7 : MonoBehaviour
+{
+    public int killgoatsAmount;
+}

@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game as the README does and plays it with the start's commands.
+public class GameTests
+{
+    const string ToMenu = "wait 8\n";
+    const string ToGame = ToMenu + "tap Menu StartGame\nwait 6\n";
+    const string Attack = "hold atkButton\nwait 0.1\nrelease atkButton\nwait 1\n";
+    readonly StringWriter output = new StringWriter();
+
+    string Play(string commands, string heiBao = "0", string showShop = "0", string prefs = "")
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, prefs.Replace(' ', '\n'));
+        Environment.SetEnvironmentVariable("GAME_PREFS", file);
+        Environment.SetEnvironmentVariable("GAME_HEIBAO", heiBao);
+        Environment.SetEnvironmentVariable("GAME_SHOWSHOP", showShop);
+        Console.SetOut(output);
+        PaySdk.paid = false;
+        Game.Start();
+        return Run(commands);
+    }
+
+    string Run(string commands)
+    {
+        Game.Run(new StringReader(commands));
+        return output.ToString();
+    }
+
+    // what the last `show` printed of an object
+    string Shown(string name) => output.ToString().Split('\n').Last(l => l.StartsWith(name + " "));
+
+    static float Fill(string shown) => float.Parse(shown.Split("fill=")[1].Split(' ')[0]);
+
+    static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    [Fact]
+    public void SplashHidesAfterTwoSecondsThenMenuLoadsWithProgress()
+    {
+        Play("wait 1\nshow jkgg\nwait 1.5\nshow jkgg progressAmount\nwait 6\nshow");
+        Assert.Contains("jkgg active=True scale=1,1,1", output.ToString());
+        Assert.Contains("scale=0,0,0", Shown("jkgg"));
+        Assert.Matches("text=[1-9][0-9]?%", Shown("progressAmount"));
+        Assert.EndsWith("scene=Menu", output.ToString().Trim());
+    }
+
+    [Fact]
+    public void PaySdkAnswersInitWithItsSettings()
+    {
+        Play(ToMenu, heiBao: "2", showShop: "0");
+        Assert.Contains("sdk: initSDK", output.ToString());
+        Assert.True(MiliPay.Instance.isInit);
+        Assert.Equal("2", MiliPay.Instance.HeiBao);
+        Assert.Equal(Vector3.zero, Find<Transform>("OpenMoneyShop").localScale);
+    }
+
+    [Theory]
+    [InlineData("0", false)]
+    [InlineData("1", true)]
+    public void StartGameShowsClawOpensLoadingAndTellsSdk(string heiBao, bool told)
+    {
+        Play(ToMenu + "tap Menu StartGame\nshow startPos\nwait 0.5\nshow rogressbar progresstext\nwait 6\nshow", heiBao);
+        Assert.Contains("children=1", Shown("startPos"));
+        Assert.Contains("scene=Loading", output.ToString());
+        Assert.Matches("text=[0-9]+%", Shown("progresstext"));
+        Assert.Equal(told, output.ToString().Contains("sdk: u3dToJava_msg 111"));
+        Assert.EndsWith("scene=GameScene", output.ToString().Trim());
+    }
+
+    [Fact]
+    public void HpUpgradeCostsByLevelAndShortCreditsShowOneNotice()
+    {
+        Play(ToMenu + "tap Menu PropertyRise\nshow LvUpBG hpt\ntap Menu UpHp\nshow hpt lvhp\ntap Menu UpHp\ntap Menu UpHp\nshow lackPos\n" +
+            "wait 1.2\ntap Menu CloseLvUop\nshow lackPos LvUpBG", prefs: "GameCredits=40 PlayerHpLv=3");
+        Assert.Contains("LvUpBG active=True scale=1,1,1", output.ToString());
+        Assert.Contains("hpt active=True scale=1,1,1 children=0 size=0,0 text=28", output.ToString());
+        Assert.Contains("text=34", Shown("hpt"));
+        Assert.Contains("text=LV.4", Shown("lvhp"));
+        Assert.Equal(12, PlayerPrefs.GetInt("GameCredits"));
+        Assert.Contains("lackPos active=True scale=1,1,1 children=1", output.ToString());
+        Assert.Contains("children=0", Shown("lackPos"));
+        Assert.Contains("scale=0,0,0", Shown("LvUpBG"));
+    }
+
+    [Theory]
+    [InlineData("UpThirsty", "PlayerThirstyLv", "lvthir")]
+    [InlineData("UpHug", "PlayerHugLv", "lvhug")]
+    [InlineData("UpEp", "PlayerEpLv", "lvep")]
+    public void UpgradesRaiseTheirLevel(string method, string key, string text)
+    {
+        Play(ToMenu + $"tap Menu {method}\nshow {text}", prefs: "GameCredits=10");
+        Assert.Equal(1, PlayerPrefs.GetInt(key));
+        Assert.Equal(0, PlayerPrefs.GetInt("GameCredits"));
+        Assert.Contains("text=LV.1", Shown(text));
+    }
+
+    [Fact]
+    public void ShopsOpenAndCloseAndSkinViewSpringsBack()
+    {
+        Play(ToMenu + "tap Menu OnShop\nshow shop moneyShopGolds\ntap OpenMoneyShop\nshow moneyShopUI\ntap CloseMoneyShop\nshow moneyShopUI\n" +
+            "tap Menu CloseShop\ntap Menu PropertyRise\ntap LvupGotoShop\nshow LvUpBG shop moneyShopUI", showShop: "1", prefs: "GameCredits=7");
+        Assert.Contains("sdk: u3dToJava_msg 101", output.ToString());
+        Assert.Contains("moneyShopGolds active=True scale=1,1,1 children=0 size=0,0 text=7", output.ToString());
+        Assert.Contains("moneyShopUI active=False", output.ToString());
+        Assert.Contains("scale=0,0,0", Shown("LvUpBG"));
+        Assert.Contains("scale=1,1,1", Shown("shop"));
+        Assert.Contains("active=True", Shown("moneyShopUI"));
+        Find<Image>("skinViewBg").rectTransform.localPosition = new Vector3(100, 0, 0);
+        Run("wait 3");
+        Assert.InRange(Find<Image>("skinViewBg").rectTransform.localPosition.x, 0, 10);
+    }
+
+    [Fact]
+    public void UnpaidCreditsStay()
+    {
+        Play(ToMenu + "tap Menu SixYuan\ntap Menu TenYuan\ntap Menu TwentyYuan");
+        Assert.Equal(3, output.ToString().Split("支付失败").Length - 1);
+        Assert.Equal(0, PlayerPrefs.GetInt("GameCredits"));
+    }
+
+    [Fact]
+    public void PaidCreditsAreAdded()
+    {
+        Play(ToMenu);
+        PaySdk.paid = true;
+        Run("tap Menu SixYuan\ntap Menu TenYuan\ntap Menu TwentyYuan");
+        Assert.Contains("sdk: u3dToJava_msg 2", output.ToString());
+        Assert.Equal(800, PlayerPrefs.GetInt("GameCredits"));
+    }
+
+    [Fact]
+    public void ExitShowsQuitGiftWhoseBuyAndCloseWork()
+    {
+        Play(ToMenu, heiBao: "1");
+        PaySdk.paid = true;
+        Run("tap Menu ExitGame\nshow");
+        Assert.Contains("sdk: u3dToJava_exit", output.ToString());
+        Assert.DoesNotContain("scene=", output.ToString());
+        Assert.Equal(Vector3.one, Find<Transform>("quitGift").localScale);
+        GameObject.Find("quitGift").SendMessage("BuyGift");
+        Assert.Equal(700, PlayerPrefs.GetInt("GameCredits"));
+        Assert.Equal(Vector3.zero, Find<Transform>("quitGift").localScale);
+    }
+
+    [Fact]
+    public void QuitGiftCloses()
+    {
+        Play(ToMenu, heiBao: "1");
+        Find<Transform>("quitGift").localScale = Vector3.one;
+        Run("tap quitGift CloseGift");
+        Assert.Equal(Vector3.zero, Find<Transform>("quitGift").localScale);
+    }
+
+    [Fact]
+    public void FreeGiftTellsSdk()
+    {
+        Assert.Contains("sdk: u3dToJava_msg 99", Play(ToMenu + "tap Menu FreeGift"));
+    }
+
+    [Theory]
+    [InlineData("0", "active=False")]
+    [InlineData("1", "active=True")]
+    public void SevenDaySignInOpensAndCloses(string heiBao, string notice)
+    {
+        Play(ToMenu + "show NoticeUI_BG\ntap GameUIManager CloseSevendaysSign\nshow SevenDayLogon NoticeUI_BG\ntap GameUIManager OpenSevendaysSign\nshow SevenDayLogon", heiBao);
+        Assert.Contains("NoticeUI_BG active=False", output.ToString());
+        Assert.Contains("SevenDayLogon active=False", output.ToString());
+        Assert.Contains(notice, Shown("NoticeUI_BG"));
+        Assert.Contains("active=True", Shown("SevenDayLogon"));
+    }
+
+    [Fact]
+    public void HungerAndThirstFallByLevelAndHitsKill()
+    {
+        Play(ToGame + "wait 30\nshow thr hug\nkey Q\nwait 0.1\nshow hug\nkey E\nwait 0.1\nkey E\nwait 0.1\nkey E\nwait 0.1\nkey E\nwait 1", prefs: "PlayerThirstyLv=50");
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        Assert.Contains(player.transform.position.ToString(), GameObject.FindObjectsOfType<Transform>().Where(t => t.name == "StartPos").Select(t => t.position.ToString()));
+        float thirst = Fill(Shown("thr")), hunger = Fill(output.ToString().Split('\n').First(l => l.StartsWith("hug ")));
+        Assert.InRange(1 - hunger, 0.3f, 0.34f);
+        Assert.Equal(1 - hunger, 2 * (1 - thirst), 3);
+        Assert.Equal(hunger + 0.2f, Fill(Shown("hug")), 2);
+        Assert.True(player.GetComponent<Move>().isDie);
+        Assert.Single(output.ToString().Split('\n'), l => l == "sdk: u3dToJava_msg 100");
+    }
+}
