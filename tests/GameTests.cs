@@ -12,6 +12,7 @@ public class GameTests
 {
     const string ToMenu = "wait 8\n";
     const string ToGame = ToMenu + "tap Menu StartGame\nwait 6\n";
+    const string Hit = "key E\nwait 0.1\n", Die = Hit + Hit + Hit + Hit;
     const string Attack = "hold atkButton\nwait 0.1\nrelease atkButton\nwait 1\n";
     readonly StringWriter output = new StringWriter();
 
@@ -179,7 +180,7 @@ public class GameTests
     [Fact]
     public void HungerAndThirstFallByLevelAndHitsKill()
     {
-        Play(ToGame + "wait 30\nshow thr hug\nkey Q\nwait 0.1\nshow hug\nkey E\nwait 0.1\nkey E\nwait 0.1\nkey E\nwait 0.1\nkey E\nwait 1", prefs: "PlayerThirstyLv=50");
+        Play(ToGame + "wait 30\nshow thr hug\nkey Q\nwait 0.1\nshow hug\n" + Die + "wait 1", prefs: "PlayerThirstyLv=50");
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         Assert.Contains(player.transform.position.ToString(), GameObject.FindObjectsOfType<Transform>().Where(t => t.name == "StartPos").Select(t => t.position.ToString()));
         float thirst = Fill(Shown("thr")), hunger = Fill(output.ToString().Split('\n').First(l => l.StartsWith("hug ")));
@@ -188,5 +189,132 @@ public class GameTests
         Assert.Equal(hunger + 0.2f, Fill(Shown("hug")), 2);
         Assert.True(player.GetComponent<Move>().isDie);
         Assert.Single(output.ToString().Split('\n'), l => l == "sdk: u3dToJava_msg 100");
+    }
+
+    [Fact]
+    public void ControlsWalkRunJumpCreepAttackEatSoundAndBack()
+    {
+        Play(ToGame + "axis Vertical 1\nwait 0.1");
+        Move move = GameObject.FindGameObjectWithTag("Player").GetComponent<Move>();
+        Animator anm = move.GetComponent<Animator>();
+        Assert.True(anm.GetBool("walk") && move.GetComponent<AudioSource>().isPlaying);
+        float z = move.transform.position.z;
+        Run("hold runButton\nwait 1\nshow ep\nrelease runButton\nwait 1\nshow ep");
+        Assert.Equal(z + 7, move.transform.position.z, 2);
+        float ep = Fill(Shown("ep"));
+        Assert.Equal(ep - 0.1f, Fill(output.ToString().Split('\n').First(l => l.StartsWith("ep "))), 2);
+        Run("hold jumpButton\nhold creepButton\nhold atkButton\nwait 0.02\nshow ep");
+        Assert.True(anm.GetBool("jump") && move.isCreep && anm.GetBool("atk") && move.ad1.isPlaying);
+        Assert.Equal(ep - 0.1f, Fill(Shown("ep")), 2);
+        Run(Hit + "hold eatButton\nwait 1\nshow eatprogress hp\ntap Player SoundControll");
+        Assert.True(move.isEat);
+        Assert.Contains("fill=1", Shown("eatprogress"));
+        Assert.Contains("fill=1", Shown("hp"));
+        Assert.Equal(move.soundOff, move.soundBTImage.sprite);
+        Assert.All(new[] { move.GetComponent<AudioSource>(), move.ad1, move.ad3, move.adEvir, move.adAnimals, move.adWater1, move.adWater2 }, a => Assert.Equal(0, a.volume));
+        Assert.EndsWith("scene=Menu", Run("tap Player Back\nwait 0.1\nshow").Trim());
+    }
+
+    [Fact]
+    public void DrinkingAtWaterRefillsThirst()
+    {
+        Play(ToGame + "goto wc1\nwait 0.1\nshow drinkbar\nhold drinkbar\nwait 1.9\nshow drinkBar\nwait 6\nshow thr\nrelease drinkbar\nshow drinkBar\ngoto StartPos\nwait 0.1\nshow drinkbar");
+        Assert.Contains("drinkbar active=True", output.ToString());
+        Assert.Contains("drinkBar active=True scale=1,1,1 children=0 size=0,0 fill=0", output.ToString());
+        Assert.Contains("fill=1", Shown("thr"));
+        Assert.Contains("fill=0", Shown("drinkBar"));
+        Assert.Contains("active=False", Shown("drinkbar"));
+    }
+
+    [Theory]
+    [InlineData("pig")]
+    [InlineData("goat")]
+    [InlineData("bull")]
+    [InlineData("dear")]
+    [InlineData("wolf")]
+    [InlineData("bear")]
+    public void AttacksKillAnAnimalThatIsEatenBesideIt(string tag)
+    {
+        Play(ToGame + "wait 30");
+        GameObject animal = GameObject.FindGameObjectWithTag(tag);
+        Run($"goto {tag}\n{Attack}{Attack}{Attack}wait 1\nshow eatButton hp");
+        Items items = Find<Items>("GameManager");
+        Assert.True(items.lv > 0 || items.exp > 0);
+        Assert.Equal(tag == "pig" ? 1 : 0, Find<Task1>("GameManager").killPigsAmount);
+        Assert.Equal(tag == "goat" ? 1 : 0, Find<Task7>("GameManager").killgoatsAmount);
+        Assert.Equal(4, animal.transform.childCount);
+        Assert.Contains("size=80,80", Shown("eatButton"));
+        Assert.True(Fill(Shown("hp")) < 1);
+        Run("hold eatButton\nwait 1\nrelease eatButton\nwait 1\nshow hug");
+        Assert.True(Fill(Shown("hug")) > 0.98f);
+        Assert.DoesNotContain(animal, GameObject.FindGameObjectsWithTag(tag));
+    }
+
+    [Fact]
+    public void FarAnimalWalksToPlayerAndFallenOneIsRemoved()
+    {
+        Play(ToGame);
+        GameObject bear = GameObject.FindGameObjectWithTag("bear");
+        Transform player = GameObject.FindGameObjectWithTag("Player").transform;
+        bear.transform.position = player.position + new Vector3(0, 0, 100);
+        Run("wait 1");
+        Assert.Equal(99.4f, Vector3.Distance(player.position, bear.transform.position), 1);
+        bear.transform.position = new Vector3(0, -20, 0);
+        Run("wait 1.1");
+        Assert.DoesNotContain(bear, GameObject.FindGameObjectsWithTag("bear"));
+    }
+
+    [Fact]
+    public void ExpRaisesSeveralLevelsAtOnce()
+    {
+        Play(ToGame);
+        Find<Items>("GameManager").LevelUp(100);
+        Run("wait 0.1\nshow lvtext exp");
+        Assert.Contains("text=LV.3", Shown("lvtext"));
+        Assert.Contains("value=0.714", Shown("exp"));
+        Assert.Equal(3, PlayerPrefs.GetInt("PlayerLevel"));
+        Assert.Equal(25, PlayerPrefs.GetInt("PlayerExp"));
+    }
+
+    [Fact]
+    public void GameOverGivesCreditsOnceThenRestartsOrGoesBack()
+    {
+        Play(ToGame + Die + "wait 1\nshow diePic credittxt BigGift\nwait 1", prefs: "PlayerLevel=3 GameCredits=10");
+        Assert.Contains("active=True", Shown("diePic"));
+        Assert.Contains("scale=1,1,1 children=0 size=0,0 text=4", Shown("credittxt"));
+        Assert.Contains("scale=0,0,0", Shown("BigGift"));
+        Assert.Equal(14, PlayerPrefs.GetInt("GameCredits"));
+        Assert.Equal(0, PlayerPrefs.GetInt("PlayerLevel"));
+        Run("tap GameManager ReStart\nwait 0.1\nshow diePic\ntap GameManager BackToMenu\nwait 0.1\nshow");
+        Assert.Contains("active=False", Shown("diePic"));
+        Assert.EndsWith("scene=Menu", output.ToString().Trim());
+    }
+
+    [Fact]
+    public void AnimalsAreKeptAroundThePlayer()
+    {
+        Play(ToGame);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("bear").Length);
+        Assert.All(new[] { "pig", "goat", "bull", "dear", "wolf" }, tag => Assert.Equal(3, GameObject.FindGameObjectsWithTag(tag).Length));
+    }
+
+    [Fact]
+    public void BigGiftShowsOnDeathAndBuysWhenPaid()
+    {
+        Play(ToGame + Die + "wait 0.5\nshow BigGift", heiBao: "1");
+        Assert.Contains("scale=1,1,1", Shown("BigGift"));
+        PaySdk.paid = true;
+        Run("tap Gift BuyGift\nshow BigGift");
+        Assert.Contains("sdk: u3dToJava_msg 90", output.ToString());
+        Assert.Contains("scale=0,0,0", Shown("BigGift"));
+        Assert.Equal(700, PlayerPrefs.GetInt("GameCredits"));
+    }
+
+    [Fact]
+    public void InGameGiftShowsEvery50SecondsAndCloses()
+    {
+        Play(ToGame + "wait 50\nshow GiftInGame\ntap GiftInGame CloseGift\nshow GiftInGame", heiBao: "2");
+        Assert.Contains("GiftInGame active=True scale=1,1,1", output.ToString());
+        Assert.Contains("scale=0,0,0", Shown("GiftInGame"));
     }
 }
