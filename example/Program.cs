@@ -160,7 +160,7 @@ public static class Game
         animal.tag = tag;
         animal.GetComponent<Animator>().states[attack] = "attack";
         animal.GetComponent<HitMove>().hitPref = hit;
-        Box("detector", Vector3.zero, new Vector3(8, 2, 8), true, detector).transform.parent = animal.transform;
+        Box("detector", Vector3.zero, new Vector3(6, 2, 6), true, detector).transform.parent = animal.transform;
         return animal.AsPrefab();
     }
 

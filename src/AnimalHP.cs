@@ -65,7 +65,7 @@ public class AnimalHP : MonoBehaviour
                 canplay = false;
             }
         }
-        if (player.GetComponent<Move>().isEat && canBeEat)
+        if (player.GetComponent<Move>().isEat && canBeEat && dis <= distance)
         {
             GameObject.FindGameObjectWithTag("hug").GetComponent<Image>().fillAmount += 1;
             Destroy(gameObject, 0.8f);

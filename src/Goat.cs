@@ -77,7 +77,7 @@ public class Goat : MonoBehaviour
             }
         }
 
-        if (player.GetComponent<Move>().isEat && canBeEat)
+        if (player.GetComponent<Move>().isEat && canBeEat && a <= distance)
         {
             GameObject.FindGameObjectWithTag("hug").GetComponent<Image>().fillAmount++;
             Destroy(gameObject, 0.8f);

@@ -110,6 +110,7 @@ public class Move : MonoBehaviour
             }
                
             PlayDie();
+            return;
         }
         if (Input.GetKeyDown(KeyCode.Q))
         {
@@ -204,7 +205,7 @@ public class Move : MonoBehaviour
 
         }
 
-        if (ETCInput.GetButton("eatButton"))
+        if (ETCInput.GetButton("eatButton") && eatProgressBar.rectTransform.localScale != Vector3.zero)
         {
             Eat();
             eatProgressBar.fillAmount += 1.1f * Time.deltaTime;

@@ -79,7 +79,7 @@ public class Pig : MonoBehaviour
             }
             
         }
-        if (player.GetComponent<Move>().isEat && canBeEat == true)
+        if (player.GetComponent<Move>().isEat && canBeEat == true && dis <= distance)
         {
             GameObject.FindGameObjectWithTag("hug").GetComponent<Image>().fillAmount += 1;
             Destroy(this.gameObject, 0.8f);

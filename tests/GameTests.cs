@@ -188,6 +188,9 @@ public class GameTests
         Assert.Equal(1 - hunger, 2 * (1 - thirst), 3);
         Assert.Equal(hunger + 0.2f, Fill(Shown("hug")), 2);
         Assert.True(player.GetComponent<Move>().isDie);
+        Vector3 dead = player.transform.position;
+        Run("axis Vertical 1\nhold runButton\nwait 0.5");
+        Assert.Equal(dead, player.transform.position);
         Assert.Single(output.ToString().Split('\n'), l => l == "sdk: u3dToJava_msg 100");
     }
 
@@ -207,9 +210,9 @@ public class GameTests
         Assert.True(anm.GetBool("jump") && move.isCreep && anm.GetBool("atk") && move.ad1.isPlaying);
         Assert.Equal(ep - 0.1f, Fill(Shown("ep")), 2);
         Run(Hit + "hold eatButton\nwait 1\nshow eatprogress hp\ntap Player SoundControll");
-        Assert.True(move.isEat);
-        Assert.Contains("fill=1", Shown("eatprogress"));
-        Assert.Contains("fill=1", Shown("hp"));
+        Assert.False(move.isEat);
+        Assert.Equal(0, Fill(Shown("eatprogress")));
+        Assert.True(Fill(Shown("hp")) < 1);
         Assert.Equal(move.soundOff, move.soundBTImage.sprite);
         Assert.All(new[] { move.GetComponent<AudioSource>(), move.ad1, move.ad3, move.adEvir, move.adAnimals, move.adWater1, move.adWater2 }, a => Assert.Equal(0, a.volume));
         Assert.EndsWith("scene=Menu", Run("tap Player Back\nwait 0.1\nshow").Trim());
@@ -245,9 +248,14 @@ public class GameTests
         Assert.Equal(4, animal.transform.childCount);
         Assert.Contains("size=80,80", Shown("eatButton"));
         Assert.True(Fill(Shown("hp")) < 1);
-        Run("hold eatButton\nwait 1\nrelease eatButton\nwait 1\nshow hug");
+        GameObject far = GameObject.FindGameObjectsWithTag(tag).First(a => a != animal);
+        far.transform.position = animal.transform.position + new Vector3(0, 0, 20);
+        far.SendMessage("Hurted", 1000f);
+        Run("hold eatButton\nwait 1\nshow hp\nrelease eatButton\nwait 1\nshow hug");
+        Assert.Contains("fill=1", Shown("hp"));
         Assert.True(Fill(Shown("hug")) > 0.98f);
         Assert.DoesNotContain(animal, GameObject.FindGameObjectsWithTag(tag));
+        Assert.Contains(far, GameObject.FindGameObjectsWithTag(tag));
     }
 
     [Fact]
