@@ -28,7 +28,7 @@ public class DectGoat : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            eatBt.rectTransform.sizeDelta = Vector3.zero;
+            eatBt.rectTransform.sizeDelta = Vector2.zero;
             eatBar.rectTransform.localScale = Vector3.zero;
 
         }

@@ -8,7 +8,7 @@ public class GiftInGame : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GetComponent<Transform>().localScale = Vector3.zero;
+        transform.localScale = Vector3.zero;
     }
 
     // Update is called once per frame
@@ -17,13 +17,13 @@ public class GiftInGame : MonoBehaviour
         s += Time.deltaTime;
         if (s >= time && MiliPay.Instance.HeiBao == "2")
         {
-            GetComponent<Transform>().localScale = Vector3.one;
+            transform.localScale = Vector3.one;
             s = 0;
         }
     }
     public void CloseGift()
     {
-        GetComponent<Transform>().localScale = Vector3.zero;
+        transform.localScale = Vector3.zero;
     }
 
     public void BuyGift()

@@ -5,12 +5,12 @@ public class GiftQuitGame : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        GetComponent<Transform>().transform.localScale = Vector3.zero;
+        transform.localScale = Vector3.zero;
 	}
 
     public void CloseGift()
     {
-        GetComponent<Transform>().transform.localScale = Vector3.zero;
+        transform.localScale = Vector3.zero;
     }
 
     public void BuyGift()

@@ -32,8 +32,7 @@ public class Goat : MonoBehaviour
     {
         player = GameObject.FindGameObjectWithTag("Player");
         float a = Vector3.Distance(player.transform.position, transform.position);
-        AnimatorStateInfo info = anm.GetCurrentAnimatorStateInfo(0);
-        isplayatk = info.IsName("attack");
+        isplayatk = anm.GetCurrentAnimatorStateInfo(0).IsName("attack");
         if (a >= 5)
         {
             anm.SetBool("goatatk", false);
@@ -66,10 +65,9 @@ public class Goat : MonoBehaviour
             GetComponent<Rigidbody>().useGravity = false;
             if (canplay)
             {
-                Task7[] obj = GameObject.FindObjectsOfType<Task7>();
-                foreach (Task7 n in obj)
+                foreach (Task7 t in FindObjectsOfType<Task7>())
                 {
-                    n.killgoatsAmount++;
+                    t.killgoatsAmount++;
                 }
                 anm.SetTrigger("die");
                 canplay = false;

@@ -138,7 +138,7 @@ public class Menu : MonoBehaviour
 
     public void OnShop()
     {
-        shopzhuazi.GetComponent<Transform>().localScale = Vector3.one;
+        shopzhuazi.transform.localScale = Vector3.one;
         shop.GetComponent<RectTransform>().localScale = Vector3.one;
         if (MiliPay.Instance.HeiBao == "0")
         {
@@ -147,7 +147,7 @@ public class Menu : MonoBehaviour
     }
     public void CloseShop()
     {
-        shopzhuazi.GetComponent<Transform>().localScale = Vector3.zero;
+        shopzhuazi.transform.localScale = Vector3.zero;
         shop.GetComponent<RectTransform>().localScale = Vector3.zero;
     }
 
@@ -172,13 +172,13 @@ public class Menu : MonoBehaviour
 
     public void PropertyRise()
     {
-        lvupzhuazi.GetComponent<Transform>().localScale = Vector3.one;
-        LvUp.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        lvupzhuazi.transform.localScale = Vector3.one;
+        LvUp.GetComponent<RectTransform>().localScale = Vector3.one;
     }
 
     public void CloseLvUop()
     {
-        lvupzhuazi.GetComponent<Transform>().localScale = Vector3.zero;
+        lvupzhuazi.transform.localScale = Vector3.zero;
         LvUp.GetComponent<RectTransform>().localScale = Vector3.zero;
     }
 

@@ -37,8 +37,7 @@ public class Pig : MonoBehaviour
     {
         player = GameObject.FindGameObjectWithTag("Player");
         float dis= Vector3.Distance(player.transform.position, transform.position);
-        AnimatorStateInfo stateInfo = anm.GetCurrentAnimatorStateInfo(0);
-        isplayatk = stateInfo.IsName("attack");
+        isplayatk = anm.GetCurrentAnimatorStateInfo(0).IsName("attack");
         if (dis >= 5)
         {
             anm.SetBool("pigatk", false);
@@ -55,11 +54,11 @@ public class Pig : MonoBehaviour
         }
         if (transform.position.y < -30)
         {
-            Destroy(this.gameObject, 1f);
+            Destroy(gameObject, 1f);
         }
         if (transform.position.y < -10)
         {
-            Destroy(this.gameObject, 1f);
+            Destroy(gameObject, 1f);
         }
         if (Hp <= 0)
         {
@@ -69,8 +68,7 @@ public class Pig : MonoBehaviour
             GetComponent<Rigidbody>().useGravity = false;
             if (canplay)
             {
-                Task1[] allTasks = FindObjectsOfType<Task1>();
-                foreach (var t in allTasks)
+                foreach (Task1 t in FindObjectsOfType<Task1>())
                 {
                     t.killPigsAmount++;
                 }
@@ -82,7 +80,7 @@ public class Pig : MonoBehaviour
         if (player.GetComponent<Move>().isEat && canBeEat == true && dis <= distance)
         {
             GameObject.FindGameObjectWithTag("hug").GetComponent<Image>().fillAmount += 1;
-            Destroy(this.gameObject, 0.8f);
+            Destroy(gameObject, 0.8f);
         }
 
         s += Time.deltaTime;
