@@ -10,23 +10,23 @@ public class AnimalHP : MonoBehaviour
 
     public float fspeed = 0.6f;
     public float Hp = 150.0f;
-    float s;
+    float hitTimer;
     bool isplayatk;
     public float distance = 5;
 
     private bool canplay = true;
 
-    Items it;
+    Items items;
     int animaldieExp;
 
     bool canAddPlayerExp = true;
-    float e = 1;
+    float hitInterval = 1;
     // Start is called before the first frame update
     void Start()
     {
         animaldieExp = 20 + Random.Range(0, 5);
         anm = GetComponent<Animator>();
-        it = GameObject.Find("GameManager").GetComponent<Items>();
+        items = GameObject.Find("GameManager").GetComponent<Items>();
     }
 
     // Update is called once per frame
@@ -71,16 +71,16 @@ public class AnimalHP : MonoBehaviour
             Destroy(gameObject, 0.8f);
         }
 
-        s += Time.deltaTime;
-        if (s >= e)
+        hitTimer += Time.deltaTime;
+        if (hitTimer >= hitInterval)
         {
-            s = 0;
+            hitTimer = 0;
             if (isplayatk)
                 GameObject.FindGameObjectWithTag("hp").GetComponent<Image>().fillAmount -= 0.04f;
 
             if (Hp <= 0 && canAddPlayerExp)
             {
-                it.LevelUp(animaldieExp);
+                items.LevelUp(animaldieExp);
                 canAddPlayerExp = false;
             }
         }

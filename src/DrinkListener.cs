@@ -12,7 +12,7 @@ public class DrinkListener : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     public bool isDrink;
     private float s;
     private bool isLongStart;
-    private bool isplayerPreesDown;
+    private bool isPlayerPressDown;
 
     void Start()
     {
@@ -22,7 +22,7 @@ public class DrinkListener : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        isplayerPreesDown = true;
+        isPlayerPressDown = true;
         isDrink = true;
     }
 
@@ -30,7 +30,7 @@ public class DrinkListener : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     {
         drinkBar.fillAmount = 0;
         isLongStart = false;
-        isplayerPreesDown = false;
+        isPlayerPressDown = false;
         s = 0;
         anm.SetBool("eat", false);
         isDrink = false;
@@ -46,7 +46,7 @@ public class DrinkListener : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     }
     void LongPress()
     {
-        if (isplayerPreesDown)
+        if (isPlayerPressDown)
         {
             anm.SetBool("eat", true);
             s += Time.deltaTime;

@@ -7,14 +7,14 @@ using UnityEngine.SceneManagement;
 public class FirstLoad : MonoBehaviour
 {
     public Slider progressBar;
-    private Image jkgg;
+    private Image splash;
     public Text progressAmount;
     private AsyncOperation asOp;
     private float targetValue;
     private float loadSpeed=1;
     void Start()
     {
-        jkgg = GameObject.Find("jkgg").GetComponent<Image>();
+        splash = GameObject.Find("jkgg").GetComponent<Image>();
         progressBar.value = 0;
         if (SceneManager.GetActiveScene().name == "FirstLoad")
         {
@@ -56,7 +56,7 @@ public class FirstLoad : MonoBehaviour
     IEnumerator WaitSplash()
     {
         yield return new WaitForSeconds(2);
-        jkgg.transform.localScale = Vector3.zero;
+        splash.transform.localScale = Vector3.zero;
         StartCoroutine(AsyncLoad());
     }
 }

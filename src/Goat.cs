@@ -14,9 +14,9 @@ public class Goat : MonoBehaviour
     private bool canplay = true;
     public float distance = 5;
     bool canhit;
-    float s;
-    float e = 1;
-    Items it;
+    float hitTimer;
+    float hitInterval = 1;
+    Items items;
     int goatdieExp;
     private Text expaddtext;//获得经验值的文本
     private bool canAddPlayerExp = true;
@@ -25,20 +25,20 @@ public class Goat : MonoBehaviour
     {
         goatdieExp = 15 + UnityEngine.Random.Range(0, 5);
         anm = GetComponent<Animator>();
-        it = GameObject.Find("GameManager").GetComponent<Items>();
+        items = GameObject.Find("GameManager").GetComponent<Items>();
         expaddtext = GameObject.Find("expaddtext").GetComponent<Text>();
     }
     void Update()
     {
         player = GameObject.FindGameObjectWithTag("Player");
-        float a = Vector3.Distance(player.transform.position, transform.position);
+        float dis = Vector3.Distance(player.transform.position, transform.position);
         isplayatk = anm.GetCurrentAnimatorStateInfo(0).IsName("attack");
-        if (a >= 5)
+        if (dis >= 5)
         {
             anm.SetBool("goatatk", false);
         }
 
-        if (isDie == false && a >= 34)
+        if (isDie == false && dis >= 34)
         {
             transform.Translate(Vector3.forward * fspeed * Time.deltaTime);
             transform.LookAt(player.transform);
@@ -74,16 +74,16 @@ public class Goat : MonoBehaviour
             }
         }
 
-        if (player.GetComponent<Move>().isEat && canBeEat && a <= distance)
+        if (player.GetComponent<Move>().isEat && canBeEat && dis <= distance)
         {
             GameObject.FindGameObjectWithTag("hug").GetComponent<Image>().fillAmount++;
             Destroy(gameObject, 0.8f);
         }
-        s += Time.deltaTime;
-        if (s >= e)
+        hitTimer += Time.deltaTime;
+        if (hitTimer >= hitInterval)
         {
             canhit = true;
-            s = 0;
+            hitTimer = 0;
             if (isplayatk && canhit)
             {
                 GameObject.FindGameObjectWithTag("hp").GetComponent<Image>().fillAmount -= 0.04f;
@@ -92,7 +92,7 @@ public class Goat : MonoBehaviour
             {
                 if (canAddPlayerExp)
                 {
-                    it.LevelUp(goatdieExp);
+                    items.LevelUp(goatdieExp);
                 }
                 canAddPlayerExp = false;
             }

@@ -57,10 +57,10 @@ public class Items : MonoBehaviour
             diePic.SetActive(true);
             if(canAddCredits)
             {
-                int a = PlayerPrefs.GetInt("GameCredits");
+                int savedCredits = PlayerPrefs.GetInt("GameCredits");
                 PlayerCredits += (int)(lv*(0.8f+lv/4f));
                 credittxt.text = PlayerCredits+ string.Empty;
-                PlayerCredits +=a;
+                PlayerCredits += savedCredits;
                 PlayerPrefs.SetInt("GameCredits", PlayerCredits);
                 PlayerPrefs.SetInt("PlayerLevel", 0);
                 PlayerPrefs.SetInt("PlayerExp", 0);

@@ -10,25 +10,25 @@ public class Pig : MonoBehaviour
     
     public float fspeed = 0.6f;
     public float Hp = 150.0f;
-    float s;
+    float hitTimer;
     bool canhit = false;
     bool isplayatk;
     public float distance=5;
 
     private bool canplay = true;
 
-    Items it;
+    Items items;
     int pigdieExp;
     Text expaddtext;
 
     bool canAddPlayerExp=true;
-    float e = 1;
+    float hitInterval = 1;
     // Start is called before the first frame update
     void Start()
     {
         pigdieExp = 10 + Random.Range(0, 5);
         anm = GetComponent<Animator>();
-        it = GameObject.Find("GameManager").GetComponent<Items>();
+        items = GameObject.Find("GameManager").GetComponent<Items>();
         expaddtext = GameObject.Find("expaddtext").GetComponent<Text>();
     }
 
@@ -83,18 +83,18 @@ public class Pig : MonoBehaviour
             Destroy(gameObject, 0.8f);
         }
 
-        s += Time.deltaTime;
-        if (s >= e)
+        hitTimer += Time.deltaTime;
+        if (hitTimer >= hitInterval)
         {
             canhit = true;
-            s = 0;
+            hitTimer = 0;
             if (isplayatk&&canhit)
                 GameObject.FindGameObjectWithTag("hp").GetComponent<Image>().fillAmount -= 0.04f;
 
             if (Hp <= 0)
             {
                 if(canAddPlayerExp)
-                it.LevelUp(pigdieExp );
+                items.LevelUp(pigdieExp );
                 canAddPlayerExp = false;
             }
         }
