@@ -33,7 +33,7 @@ public class Goat : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player");
         float dis = Vector3.Distance(player.transform.position, transform.position);
         isplayatk = anm.GetCurrentAnimatorStateInfo(0).IsName("attack");
-        if (dis >= 5)
+        if (dis >= distance)
         {
             anm.SetBool("goatatk", false);
         }

@@ -38,7 +38,7 @@ public class Pig : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player");
         float dis= Vector3.Distance(player.transform.position, transform.position);
         isplayatk = anm.GetCurrentAnimatorStateInfo(0).IsName("attack");
-        if (dis >= 5)
+        if (dis >= distance)
         {
             anm.SetBool("pigatk", false);
         }
